@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// タイトル画面でBGMを再生するためのクラス
+/// Inspectorからは使用しない
+/// </summary>
+public class BGMStarter_Title : MonoBehaviour {
+	void Start () {
+        // Runs once when this scene object starts.
+        SoundManager.Instance.PlayBGM(SoundManager.BGM.Title);
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StageSelectText : MonoBehaviour 
+{
+	/// <summary>
+	/// Logs the Text on this same GameObject. A missing Text throws.
+	/// </summary>
+	public void TextGet()
+    {
+        Text hoge = GetComponent<Text>();
+
+		Debug.Log(hoge.text);
+    }
+}

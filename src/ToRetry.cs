@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ToRetry : MonoBehaviour {
+
+    public void OnButtonDown()
+    {
+        SoundManager.Instance.PlaySE(SoundManager.SE.decided);
+       
+        // Loads a scene by its literal name rather than a FixedParameter constant.
+        FadeSequenceManager.Instance.LoadLevel("GimmickPutting_test");
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ToStageSelect2 : MonoBehaviour {
+
+    public void OnButtonDown()
+    {
+        SoundManager.Instance.PlaySE(SoundManager.SE.decided);
+
+        // Uses the default fade time.
+        FadeSequenceManager.Instance.LoadLevel(FixedParameter.SCENE_STAGE_SELECT);
+    }
+}
