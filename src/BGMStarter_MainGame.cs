@@ -7,6 +7,6 @@ using UnityEngine;
 public class BGMStarter_MainGame : MonoBehaviour {
 	void Start () {
         // Runs once when this scene object starts.
-        SoundManager.Instance.PlayBGM(SoundManager.BGM.MainGame);
+        SoundManager.Instance.PlayBGM((int)Define.eBGM.MainGame);
 	}
 }

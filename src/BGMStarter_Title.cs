@@ -7,6 +7,6 @@ using UnityEngine;
 public class BGMStarter_Title : MonoBehaviour {
 	void Start () {
         // Runs once when this scene object starts.
-        SoundManager.Instance.PlayBGM(SoundManager.BGM.Title);
+        SoundManager.Instance.PlayBGM((int)Define.eBGM.Title);
 	}
 }

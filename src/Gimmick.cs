@@ -1,19 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-// ギミックの種類
-public enum eGimmick {
-    BALL,
-    BOX,
-    BICYCLE,
-    CAR,
-    HORIZONTALBAR,
-    HOPPING,
-    IRONBAR,
-    JUMPROPE,
-    JUMPBOX,
-};
-
 /// <summary>
 /// Drag handler that sits on a child of the placed equipment and moves the parent object around the
 /// stage grid.
@@ -48,8 +35,8 @@ public class Gimmick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     // ギミックの種類をチェック.
     private void CheckMyself() {
 
-        // The kind comes from the parent's tag. An unlisted tag, such as one for HORIZONTALBAR or
-        // JUMPROPE spelled differently, leaves m_gimmick at its default, BALL.
+        // The kind comes from the parent's tag. An unlisted tag, such as JUMPROPE spelled
+        // differently, leaves m_gimmick at its default, BOX.
         switch( m_parentObj.tag ) {
 
             case "Box":

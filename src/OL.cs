@@ -74,6 +74,7 @@ public class OL : MonoBehaviour {
 		MOVE	= 2,	// 移動中
 		ACTION	= 3,	// ギミック処理中
 		GOAL	= 4,	// ゴール
+		STOP	= 5,	// 停止中
 	};
 
 	public GameObject ActionObj { get { return m_actionObj; } set { m_actionObj = value; } }
@@ -565,6 +566,7 @@ public class OL : MonoBehaviour {
 				GimmickInfo info = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)gimmick];
 				Vector3 targetPos = SingletonMonoBehaviour<StageManager>.Instance.ArrivePosition(gimmickPos, gimmick);
 				targetPos = new Vector3(targetPos.x - info.continuous_arrive_pos.x, targetPos.y - info.continuous_arrive_pos.y, 0);
+				m_actionObj.GetComponent<LoopGimmick>().Initialize(targetPos, info.continuous_arrive_pos);
 			}
 		}
 	}

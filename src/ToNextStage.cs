@@ -4,7 +4,7 @@ public class ToNextStage : MonoBehaviour
 {
     public void OnButtonDown()
     {
-        SoundManager.Instance.PlaySE(SoundManager.SE.decided);
+        SoundManager.Instance.PlaySE((int)Define.eSE.decided);
 
         //全てのステージをクリアしていたらステージセレクトへ
         if (GameManager.Instance.CurrentStageInfo.no + 1 > FixedParameter.STAGE_NO_MAX)
