@@ -136,7 +136,7 @@ namespace Host
                         }
                     }
                 }
-                else if (c is Graphic || c is Selectable || c is Camera)
+                else if (c is Graphic || c is Selectable || c is Camera || c is TextMesh)
                 {
                     sb.Append('\n').Append("  ").Append(Format(c));
                 }
@@ -178,6 +178,7 @@ namespace Host
                 case GameObject g: return g.name + (g.activeInHierarchy ? "" : " (inactive)");
                 case Text t: return "Text \"" + t.text + "\" alpha=" + Format(t.color.a);
                 case Image i: return "Image " + (i.sprite != null ? i.sprite.name : "-") + " enabled=" + i.enabled + " alpha=" + Format(i.color.a);
+                case TextMesh tm: return "TextMesh \"" + tm.text + "\"";
                 case Slider sl: return "Slider " + Format(sl.value) + "/" + Format(sl.maxValue);
                 case UnityEngine.UI.Button b: return "Button interactable=" + b.interactable;
                 case AudioSource a: return "AudioSource " + (a.clip != null ? a.clip.name : "-") + " playing=" + a.isPlaying;
@@ -186,6 +187,10 @@ namespace Host
                 case Renderer r: return r.GetType().Name + " enabled=" + r.enabled;
                 case UnityEngine.Object uo: return uo.GetType().Name + " " + uo.name;
                 case Array arr when arr.Length > 0 && arr.GetValue(0) is Array:
+                    if (!arr.GetType().GetElementType().GetElementType().IsEnum)
+                    {
+                        return arr.Length + " rows";
+                    }
                     // A grid such as the stage's: its top row first, one row a line, as numbers.
                     StringBuilder sb = new StringBuilder("grid");
                     for (int r = arr.Length - 1; r >= 0; r--)

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
+        internal int startSerial = Engine.stepSerial;
     }
 
     public class Object
@@ -94,6 +95,8 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             _active = value;
             if (!was && activeInHierarchy && IsLiveScene && !Engine.building) Engine.ActivateHierarchy(this);
+            if (was && !value) // coroutines of objects that went inactive stop
+                foreach (var co in Engine.coroutines) if (!co.owner._go.activeInHierarchy) co.done = true;
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

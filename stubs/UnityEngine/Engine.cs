@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static List<GameObject> buildList;
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string pendingLoad;
+        internal static int stepSerial;   // counts Step calls; a coroutine started during a Step is not resumed in that Step
         static HashSet<(BoxCollider2D, BoxCollider2D)> overlaps = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
         public static Action<string> Log = Console.WriteLine;
@@ -78,6 +79,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            stepSerial++;
             // 1. input edges
             Input.BeginFrame();
             // 2. Start
@@ -98,7 +100,7 @@ namespace UnityEngine
             // 4. coroutines
             foreach (var co in coroutines.ToList())
             {
-                if (co.done) continue;
+                if (co.done || co.startSerial == stepSerial) continue;
                 var o = co.owner;
                 if (o.IsDestroyed || !o._go.activeInHierarchy) { co.done = true; continue; }
                 ResumeCoroutine(co);
@@ -199,7 +201,7 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 var ie = e.InnerException ?? e;
-                Debug.LogError(ie.GetType().Name + ": " + ie.Message + " (in " + c.GetType().Name + "." + name + ")\n" + ie.StackTrace);
+                Debug.LogError(ie.GetType().Name + ": " + ie.Message + " (in " + c.GetType().Name + "." + name + ")");
             }
         }
 
@@ -232,7 +234,7 @@ namespace UnityEngine
                 try { more = top.MoveNext(); }
                 catch (Exception e)
                 {
-                    Debug.LogError("Coroutine " + e.GetType().Name + ": " + e.Message + " (in " + co.owner.GetType().Name + ")\n" + e.StackTrace);
+                    Debug.LogError(e.GetType().Name + ": " + e.Message + " (in coroutine of " + co.owner.GetType().Name + ")");
                     co.done = true; return;
                 }
                 if (!more) { co.stack.Pop(); continue; }
