@@ -99,19 +99,13 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(2, eGimmick.JUMPROPE, 12)]  // over the pit 9..11 to the first floor
-        [InlineData(5, eGimmick.BICYCLE, 22)]   // two at a time over holes 11,13,15; the goal tile stops her
-        public void ArrivePosition_ContinuousSteps(int stage, eGimmick kind, int arriveX)
+        [InlineData(2, eGimmick.JUMPROPE, 12, 1)]  // over the pit 9..11 to the first floor
+        [InlineData(5, eGimmick.BICYCLE, 22, 1)]   // two at a time over holes 11,13,15; the goal tile stops her
+        [InlineData(1, eGimmick.BOX, 8, 2)]        // plain: one offset, (0,1)
+        public void ArrivePosition_FromEight(int stage, eGimmick kind, int x, int y)
         {
             PlayStage(stage);
-            Assert.Equal(V(arriveX, 1), SM.ArrivePosition(V(8, 1), kind));
-        }
-
-        [Fact]
-        public void ArrivePosition_PlainIsOneOffset()
-        {
-            PlayStage(1);
-            Assert.Equal(V(7, 2), SM.ArrivePosition(V(7, 1), eGimmick.BOX));
+            Assert.Equal(V(x, y), SM.ArrivePosition(V(8, 1), kind));
         }
 
         [Fact]
