@@ -125,9 +125,6 @@ namespace UnityEngine
             return new AnimatorStateInfo { name = current, length = len, normalizedTime = len > 0 ? time / len : (time > 0 ? 1f : 0f) };
         }
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
-        public void Play(string state) { EnsureStarted(); if (controller != null) Enter(state); }
     }
 }

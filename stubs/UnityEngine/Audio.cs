@@ -16,8 +16,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public float pitch = 1f;
-        public bool mute, playOnAwake = true;
         bool playing;
         float startTime;
 

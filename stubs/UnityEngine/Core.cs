@@ -44,7 +44,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original) => Engine.Instantiate(original, null, Quaternion.identity);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, Quaternion.identity);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, position, rotation);
 
         public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.pendingDestroy.Add(obj); }
         public static void DontDestroyOnLoad(Object obj)
@@ -137,10 +136,6 @@ namespace UnityEngine
         {
             var l = new List<T>(); Collect(this, l, false, true); return l.Count > 0 ? l[0] : default(T);
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var l = new List<T>(); Collect(this, l, includeInactive, false); return l.ToArray();
-        }
         static bool Collect<T>(GameObject go, List<T> l, bool inactive, bool first)
         {
             if (!inactive && !go.activeInHierarchy) return false;
@@ -180,7 +175,6 @@ namespace UnityEngine
         public Component GetComponent(Type t) => _go.GetComponent(t);
         public T[] GetComponents<T>() => _go.GetComponents<T>();
         public T GetComponentInChildren<T>() => _go.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
         internal virtual void OnCloned() { }
     }
 
@@ -191,7 +185,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Quaternion rotation = Quaternion.identity;
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
 
         public Vector3 position
         {
@@ -225,7 +218,7 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin, anchorMax, anchoredPosition, sizeDelta, pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin, anchorMax, anchoredPosition, sizeDelta;
     }
 
     public class Behaviour : Component
@@ -263,11 +256,5 @@ namespace UnityEngine
             if (!co.done) Engine.coroutines.Add(co);
             return co;
         }
-        public void StopAllCoroutines()
-        {
-            foreach (var co in Engine.coroutines) if (co.owner == (object)this) co.done = true;
-        }
-        public void StopCoroutine(Coroutine co) { if (co != null) co.done = true; }
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -25,7 +25,5 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 size = Vector3.one;
-        public Vector3 center;
     }
 }

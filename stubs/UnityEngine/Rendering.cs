@@ -6,29 +6,21 @@ namespace UnityEngine
     public class Material : Object
     {
         Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        public Color color = Color.white;
-        public Texture mainTexture;
         public Material() { name = "Material"; }
-        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; offsets = new Dictionary<string, Vector2>(source.offsets); }
         public void SetTextureOffset(string prop, Vector2 offset) => offsets[prop] = offset;
         public Vector2 GetTextureOffset(string prop) => offsets.TryGetValue(prop, out var v) ? v : Vector2.zero;
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material sharedMaterial = new Material();
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class MeshRenderer : Renderer { }
@@ -59,16 +51,11 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
-        public int fontSize;
     }
 
     public class Camera : Behaviour
     {
         public Rect rect = new Rect(0, 0, 1, 1);
-        public bool orthographic = true;
-        public float orthographicSize = 5.333f;
-        public Color backgroundColor = Color.black;
 
         public static Camera main
         {
@@ -87,11 +74,6 @@ namespace UnityEngine
             var p = transform.position;
             return new Vector3(p.x + (s.x - Screen.width / 2f) / 60f, p.y + (s.y - Screen.height / 2f) / 60f, p.z + s.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            var p = transform.position;
-            return new Vector3((w.x - p.x) * 60f + Screen.width / 2f, (w.y - p.y) * 60f + Screen.height / 2f, w.z - p.z);
-        }
     }
 
     public class ParticleSystem : Component
@@ -99,7 +81,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public int playCount { get; private set; }
         public void Play() { isPlaying = true; playCount++; }
-        public void Stop() { isPlaying = false; }
         internal override void OnCloned() { isPlaying = false; playCount = 0; }
     }
 }
