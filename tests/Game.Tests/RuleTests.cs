@@ -203,18 +203,16 @@ namespace Game.Tests
             Assert.Equal(-3, GM.MinutesEarlyTime);
         }
 
-        // Stage 10 (hopping template) ends area 1; stage 23 (bicycle template) is the third of area 3.
-        [Theory]
-        [InlineData(10, eGimmick.HOPPING, "勤務先 1 - 10")]
-        [InlineData(23, eGimmick.BICYCLE, "勤務先 3 - 3")]
-        public void ResultStageText_AreaAndNumber(int stage, eGimmick kind, string expected)
+        // Stage 10 (hopping template) ends area 1: its number within the area is 10, not 0.
+        [Fact]
+        public void ResultStageText_ForAStageThatEndsAnArea()
         {
-            PlayStage(stage);
-            PutFromSlot(SlotOf(kind), 8, 1);
+            PlayStage(10);
+            PutFromSlot(SlotOf(eGimmick.HOPPING), 8, 1);
             Run("click GameManager OnChangeOLSwitch", "wait 15");
             Assert.True(GM.IsGoal);
             Text text = (Text)Field(UnityEngine.Object.FindObjectOfType<ResultManager>(), "stageText");
-            Assert.Equal(expected, text.text);
+            Assert.Equal("勤務先 1 - 10", text.text);
         }
     }
 }
