@@ -33,7 +33,9 @@ namespace Host
                 case "drag": Drag(args[1], F(args[2]), F(args[3]), F(args[4]), F(args[5])); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), args[1], true)); Engine.Step(); break;
                 case "wait": Engine.Run(F(args[1])); break;
-                case "show": Output(Show(args[1])); break;
+                case "scene": Application.LoadLevel(args[1]); Engine.Step(); break;
+                // The path may hold spaces (e.g. `show Main Camera`).
+                case "show": Output(Show(line.Trim().Substring(4).Trim())); break;
                 default: Output("unknown command: " + args[0]); break;
             }
         }

@@ -415,8 +415,7 @@ namespace Game.Tests
             Assert.True(ol == null);
             Assert.Equal(2, GM.CurrentStageInfo.no);
 
-            Application.LoadLevel("Result_test");
-            Run("wait 2");
+            Run("scene Result_test", "wait 2");
             // Straight to the goal on time: every rating of stage 1, the early minutes shown.
             ResultManager result = Object.FindObjectOfType<ResultManager>();
             Assert.Equal("0", ((Text)Field(result, "timetxt1")).text);
