@@ -51,6 +51,7 @@ public class AnimCollider : MonoBehaviour {
             GameManager.Instance.OLScript.ActionColAnimObj = null;
             GameManager.Instance.OLScript.OnInvisible();
             Destroy( transform.parent.gameObject );
+            return;
         }
 
         // A serialized flag awards success only once per instance. Ids of 0 or less never score
@@ -207,8 +208,11 @@ public class AnimCollider : MonoBehaviour {
     private bool CheckCanFall() {
         Vector3 roundPosition = StageManager.RoundPosition(transform.position );
 
-        // The cell below blocks a fall when it is a block, a start cell or value 0. The row below
-        // must exist, so this must not run at row 0.
+        // The cell below blocks a fall when it is a block, a start cell or value 0. At row 0 and
+        // below there is no row under it, and the y=-5 check in Update ends the object.
+        if(roundPosition.y < 1.0f) {
+            return false;
+        }
         if((int)StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == (int)StageManager.eStageObjectsInfo.BLOCK || (int)StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == 0 || StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.START) {
             return false;
         }

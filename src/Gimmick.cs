@@ -164,7 +164,7 @@ public class Gimmick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     public void OnEndDrag( PointerEventData eventData ) {
 
         // ２つ以上指定でスワイプを認める
-        if( GameManager.Instance.IsDragging && Input.touchCount >= 2 ) {
+        if( !GameManager.Instance.IsDragging && Input.touchCount >= 2 ) {
             return;
         }
 
@@ -202,7 +202,8 @@ public class Gimmick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     }
 
     public void OnCancel( BaseEventData eventData ) {
-        // Only the flag is cleared here. The piece keeps its current position and grid state.
+        // A cancelled drag ends as a released one does, so the piece goes back into the grid.
+        OnEndDrag();
         GameManager.Instance.IsDragging = false;
     }
 }

@@ -276,9 +276,12 @@ public class OL : MonoBehaviour {
 				[(int)currentPos.y - 1][(int)currentPos.x]) {
 				case StageManager.eStageObjectsInfo.GOAL:
 					
-					SingletonMonoBehaviour<GameManager>.Instance.Goal();
-					SingletonMonoBehaviour<SoundManager>.Instance.FadeStopBGM();
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( (int)Define.eSE.FANFARE_01 );
+					// Reported on the first frame over the goal only, not again while she walks on.
+					if (!SingletonMonoBehaviour<GameManager>.Instance.IsGoal) {
+						SingletonMonoBehaviour<GameManager>.Instance.Goal();
+						SingletonMonoBehaviour<SoundManager>.Instance.FadeStopBGM();
+						SingletonMonoBehaviour<SoundManager>.Instance.PlaySE( (int)Define.eSE.FANFARE_01 );
+					}
 
 					if (!m_isCollingCoroutine) {
 						// The difference is not absolute, so any position from one step short of

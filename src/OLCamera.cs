@@ -259,7 +259,7 @@ public class OLCamera : MonoBehaviour
 				}
 
 				//カメラが左端行ったとき
-				if(transform.position.x <= FixedParameter.INIT_CAMERA_POS.x)
+				else if(transform.position.x <= FixedParameter.INIT_CAMERA_POS.x)
 				{
 					//カメラ左端だぜ
 					transform.position = FixedParameter.INIT_CAMERA_POS;
@@ -341,24 +341,24 @@ public class OLCamera : MonoBehaviour
 		//OLと距離つかないにしてるときは、早く追いつくための移動
 		if (cameraSpeed_flag == true)
         {
-            if(transform.position.x + 50 * Time.deltaTime * speed > FixedParameter.INIT_CAMERA_POS.x)
+            if(transform.position.x + 50 * Time.deltaTime * speed < m_maxCameraPosX)
             {
                 transform.position += new Vector3(50, 0, 0) * Time.deltaTime * speed;
             }
             else
             {
-                transform.position = new Vector3(FixedParameter.INIT_CAMERA_POS.x, FixedParameter.INIT_CAMERA_POS.y, FixedParameter.INIT_CAMERA_POS.z);
+                transform.position = new Vector3(m_maxCameraPosX, FixedParameter.INIT_CAMERA_POS.y, FixedParameter.INIT_CAMERA_POS.z);
             }
 		}
         else if (m_OLScript.State == OL.eState.MOVE || m_OLScript.State == OL.eState.ACTION || m_OLScript.State == OL.eState.STOP)
         {
-            if(transform.position.x + 5 * Time.deltaTime * speed > FixedParameter.INIT_CAMERA_POS.x)
+            if(transform.position.x + 5 * Time.deltaTime * speed < m_maxCameraPosX)
             {
                 transform.position += new Vector3(5, 0, 0) * Time.deltaTime * speed;
             }
             else
             {
-                transform.position = new Vector3(FixedParameter.INIT_CAMERA_POS.x, FixedParameter.INIT_CAMERA_POS.y, FixedParameter.INIT_CAMERA_POS.z);
+                transform.position = new Vector3(m_maxCameraPosX, FixedParameter.INIT_CAMERA_POS.y, FixedParameter.INIT_CAMERA_POS.z);
             }
 		}
 	}

@@ -152,8 +152,11 @@ public class ResultManager : MonoBehaviour {
             {
                 SaveDataManager.Instance.stageClearInfoUpdate(GameManager.Instance.CurrentStageInfo.no, 2);
 
-                //1つ進める
-                SaveDataManager.Instance.stageClearInfoUpdate(GameManager.Instance.CurrentStageInfo.no + 1, 1);
+                //1つ進める（最後のステージの次は無い）
+                if (GameManager.Instance.CurrentStageInfo.no < FixedParameter.STAGE_NO_MAX)
+                {
+                    SaveDataManager.Instance.stageClearInfoUpdate(GameManager.Instance.CurrentStageInfo.no + 1, 1);
+                }
             }
 
 			// 半透明の背景パネルの表示
@@ -328,11 +331,11 @@ public class ResultManager : MonoBehaviour {
 			break;
 
 		case eAnimStep.Perform2://ポフォ1の演出後のポフォ2演出
-            // When the rating is not earned the step is moved on, but the rest of this case still
-            // runs for the current frame.
+            // When the rating is not earned the step is moved on and its badge stays hidden.
             if (GameManager.Instance.IsGoalWithinLimitTime == false)//ポフォ2を満たさなければスキップ
 			{
 				m_animStep = eAnimStep.Perform3;
+				break;
 			}
 			
 			float ok2 = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);
@@ -353,6 +356,7 @@ public class ResultManager : MonoBehaviour {
 			if (GameManager.Instance.IsGoalWithinLimitTime == false || GameManager.Instance.IsSatisfiedExGauge == false)
 			{
 				m_animStep = eAnimStep.End;
+				break;
 			}
 
             float ok3 = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);

@@ -21,6 +21,9 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     bool m_BgmOnOff;
     bool m_SeOnOff;
 
+    //BGMのフェードアウト中か（PlayBGMで取りやめる）
+    bool m_isFadingBGM;
+
     public bool BgmOnOff
     {
         get
@@ -128,6 +131,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
             {
                 return;
             }
+            //フェードアウト中なら取りやめる
+            m_isFadingBGM = false;
             //既に再生中のBGMなら何もしないで終了
             if (BGMsource.clip == BGM[index])
             {
@@ -147,6 +152,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 
     public void FadeStopBGM()
     {
+        m_isFadingBGM = true;
         StartCoroutine(FadeOutBGM());
     }
 
@@ -154,19 +160,23 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     private IEnumerator FadeOutBGM()
     {
         // Lerps from the starting volume to 0 over 0.5 s, then restores the volume for the next
-        // track. Starting at volume 0 skips the loop and stops at once.
+        // track. Starting at volume 0 skips the loop and stops at once. A PlayBGM during the fade
+        // ends it on the next frame, restoring the volume and leaving that track playing.
         float volume = BGMsource.volume;
         float fadeTime = 0.5f;
         float time = 0.0f;
-        while (BGMsource.volume > 0)
+        while (BGMsource.volume > 0 && m_isFadingBGM)
         {
             time += Time.deltaTime;
             BGMsource.volume = Mathf.Lerp(volume, 0.0f, time / fadeTime);
             yield return null;
         }
-        BGMsource.Stop();
+        if (m_isFadingBGM)
+        {
+            BGMsource.Stop();
+            BGMsource.clip = null;
+        }
         BGMsource.volume = volume;
-        BGMsource.clip = null;
         yield return null;
     }
 

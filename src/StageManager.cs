@@ -281,7 +281,11 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
             int haveGimmickNum = m_stagesInfo[stageNo - 1].gimmick_num[i];
             if (haveGimmickNum < 1)
             {
-                m_slotGimmickNum[slotNum] = 0;
+                // After seven granted kinds slotNum is past the last slot.
+                if (slotNum < m_slotGimmickNum.Length)
+                {
+                    m_slotGimmickNum[slotNum] = 0;
+                }
             }
             else
             {

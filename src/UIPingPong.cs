@@ -29,7 +29,7 @@ public class UIPingPong : MonoBehaviour
 	//--------------------------------------------------
 	void Update () 
 	{
-		if(!m_image.enabled)
+		if(m_image == null || !m_image.enabled)
 			return;
 		
 		// PingPong bounces between 0 and length and is then multiplied by speed. Length 2 with

@@ -15,8 +15,8 @@ namespace Game.Tests
         static SaveDataManager Save { get { return SaveDataManager.Instance; } }
 
         // Stage 1 as README's example plays it: the tutorial closed, the box put in front of the wall, the
-        // OL walking to the office.
-        void ClearStage1(bool fromTitle = true)
+        // OL walking to the office, and `after` seconds more.
+        void ClearStage1(bool fromTitle = true, float after = 3f)
         {
             if (fromTitle)
             {
@@ -26,7 +26,7 @@ namespace Game.Tests
             PutFromSlot(0, 7, 1);
             Run("click GameManager OnChangeOLSwitch");
             Assert.True(Until(() => GM.IsGoal));
-            Run("wait 3");
+            Engine.Run(after);
         }
 
         [Fact]
@@ -169,6 +169,11 @@ namespace Game.Tests
             Assert.Equal(100f, GM.ExtremeGauge);
             Assert.True(Commands.Find("Tutorial/Page1").activeSelf);
             Assert.True(GM.IsPlayingTutorial);
+
+            // Seven granted kinds fill the seven slots; the eighth kind, at zero, has none left.
+            SM.StagesInfo[0].gimmick_num = new[] { 1, 2, 3, 4, 5, 6, 7, 0 };
+            SM.LoadSlotInfo(1);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, SM.SlotGimmickNum);
         }
 
         [Fact]
@@ -370,12 +375,16 @@ namespace Game.Tests
         [Fact]
         public void The_result_buttons_go_to_the_next_stage_retry_go_back_and_post()
         {
-            ClearStage1();
+            ClearStage1(true, 0f);
             Run("click UI/Canvas/ResultPanel/PostButton");
             Assert.Contains(Log, l => l.StartsWith("OpenURL: http://twitter.com/intent/tweet?text=Extreme"));
 
+            // Retried while the goal's music still fades out: the stage's music plays on at full volume.
             Run("click UI/Canvas/ResultPanel/RetryButton", "wait 5");
             Assert.Equal("GimmickPutting_test", Application.loadedLevelName);
+            Assert.Equal("MainGame", Bgm.clip.name);
+            Assert.True(Bgm.isPlaying);
+            Assert.Equal(1f, Bgm.volume);
             Assert.Equal(1, GM.CurrentStageInfo.no);
             Assert.Equal(1, SM.SlotGimmickNum[0]);
             ClearStage1(false);
