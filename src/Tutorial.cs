@@ -23,10 +23,6 @@ public class Tutorial : MonoBehaviour
     //閉じるボタン
     public void OnButtonDown()
     {
-        for (int i = 0; i < m_pages.Length; i++)
-        {
-            m_pages[i].SetActive(false);
-        }
-        SingletonMonoBehaviour<GameManager>.Instance.IsPlayingTutorial = false;
+        Open(0);
     }
 }
