@@ -208,12 +208,12 @@ public class AnimCollider : MonoBehaviour {
     private bool CheckCanFall() {
         Vector3 roundPosition = StageManager.RoundPosition(transform.position );
 
-        // The cell below blocks a fall when it is a block, a start cell or value 0. At row 0 and
+        // The cell below blocks a fall when it is a block, a start cell or a box. At row 0 and
         // below there is no row under it, and the y=-5 check in Update ends the object.
         if(roundPosition.y < 1.0f) {
             return false;
         }
-        if((int)StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == (int)StageManager.eStageObjectsInfo.BLOCK || (int)StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == 0 || StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.START) {
+        if(StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.BLOCK || StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.GIMMICK_BOX || StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.START) {
             return false;
         }
 

@@ -53,7 +53,7 @@ public class HitAnim : MonoBehaviour {
 
                 // If the rounded cell itself is solid, the piece is lifted one cell so it rests on
                 // top.
-                if(StageManager.Instance.StageObjectsInfo[(int)pos.y][(int)pos.x] == StageManager.eStageObjectsInfo.BLOCK || StageManager.Instance.StageObjectsInfo[(int)pos.y][(int)pos.x] == 0 ) {
+                if(StageManager.Instance.StageObjectsInfo[(int)pos.y][(int)pos.x] == StageManager.eStageObjectsInfo.BLOCK || StageManager.Instance.StageObjectsInfo[(int)pos.y][(int)pos.x] == StageManager.eStageObjectsInfo.GIMMICK_BOX ) {
                     pos = new Vector3(pos.x,pos.y + 1.0f,pos.z);
                 }
 
@@ -90,7 +90,7 @@ public class HitAnim : MonoBehaviour {
         
         // Row 0 has no row below it, so it never counts as landing.
         if(roundPosition.y - 1 >= 0) {
-            if( StageManager.Instance.StageObjectsInfo[ (int)roundPosition.y - 1 ][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.BLOCK || (int)StageManager.Instance.StageObjectsInfo[ (int)roundPosition.y - 1 ][ (int)roundPosition.x ] == 0 || StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.START ) {
+            if( StageManager.Instance.StageObjectsInfo[ (int)roundPosition.y - 1 ][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.BLOCK || StageManager.Instance.StageObjectsInfo[ (int)roundPosition.y - 1 ][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.GIMMICK_BOX || StageManager.Instance.StageObjectsInfo[(int)roundPosition.y - 1][ (int)roundPosition.x ] == StageManager.eStageObjectsInfo.START ) {
                 // Lands only when within one step of the cell centre, so it never passes through
                 // the cell.
                 if( transform.position.y - roundPosition.y < m_fallSpeed ) {                

@@ -377,7 +377,7 @@ public class OL : MonoBehaviour {
 
 			// 進行方向のブロック判定
 			if ((SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)currentPos.y][(int)currentPos.x + (int)m_moveDir] == StageManager.eStageObjectsInfo.BLOCK)
-				|| ((int)SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)currentPos.y][(int)currentPos.x + (int)m_moveDir] == 0)){
+				|| (SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)currentPos.y][(int)currentPos.x + (int)m_moveDir] == StageManager.eStageObjectsInfo.GIMMICK_BOX)){
 				
 				switch (SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo
 					[(int)currentPos.y + 1][(int)currentPos.x + (int)m_moveDir]) {
@@ -465,7 +465,7 @@ public class OL : MonoBehaviour {
 		m_state = eState.IDLE;
 		m_isCollingCoroutine = false;
 
-		// Snapped to the grid and idle. If the tile below is not start, goal, block or 0, she
+		// Snapped to the grid and idle. If the tile below is not start, goal, block or box, she
 		// falls.
 		Vector3 roundPos = StageManager.RoundPosition(transform.position);
 
@@ -473,7 +473,7 @@ public class OL : MonoBehaviour {
 		if (SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)roundPos.y - 1][(int)roundPos.x] != StageManager.eStageObjectsInfo.START
 			&& SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)roundPos.y - 1][(int)roundPos.x] != StageManager.eStageObjectsInfo.GOAL
 			&& SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)roundPos.y - 1][(int)roundPos.x] != StageManager.eStageObjectsInfo.BLOCK
-			&& (int)SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)roundPos.y - 1][(int)roundPos.x] != 0 ) {
+			&& SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)roundPos.y - 1][(int)roundPos.x] != StageManager.eStageObjectsInfo.GIMMICK_BOX ) {
 			StartCoroutine(Fall());
 		}
 	}
@@ -493,10 +493,10 @@ public class OL : MonoBehaviour {
 			pos = StageManager.RoundPosition(transform.position);
 			if ((int)pos.y - 1 >= 0) {
 				if (SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)pos.y - 1][(int)pos.x] == StageManager.eStageObjectsInfo.BLOCK
-					|| (int)SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)pos.y - 1][(int)pos.x] == 0
+					|| SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)pos.y - 1][(int)pos.x] == StageManager.eStageObjectsInfo.GIMMICK_BOX
 					|| SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[(int)pos.y - 1][(int)pos.x] == StageManager.eStageObjectsInfo.START) {
 
-					// Landing needs a block, 0 or start tile below and her height within one step
+					// Landing needs a block, box or start tile below and her height within one step
 					// of the row.
 					if (transform.position.y - pos.y < Mathf.Abs(m_speed)) {
 						transform.position = StageManager.RoundPosition(transform.position);

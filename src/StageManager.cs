@@ -823,7 +823,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                 ((int)pos.x + (int)checkFirePos[i].x >= m_stageWidth || (int)pos.y + (int)checkFirePos[i].y >= 9) ||
                 (m_stageObjectsInfo[(int)pos.y + (int)checkFirePos[i].y][(int)pos.x + (int)checkFirePos[i].x] != eStageObjectsInfo.SPACE
                 &&m_stageObjectsInfo[(int)pos.y + (int)checkFirePos[i].y][(int)pos.x + (int)checkFirePos[i].x] != eStageObjectsInfo.OL
-                && (int)m_stageObjectsInfo[(int)pos.y + (int)checkFirePos[i].y][(int)pos.x + (int)checkFirePos[i].x] < (int)eStageObjectsInfo.GIMMICK_BOX_FIRE))
+                && m_stageObjectsInfo[(int)pos.y + (int)checkFirePos[i].y][(int)pos.x + (int)checkFirePos[i].x] < eStageObjectsInfo.GIMMICK_BOX_FIRE))
             {
                 return false;
             }
