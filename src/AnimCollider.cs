@@ -133,8 +133,8 @@ public class AnimCollider : MonoBehaviour {
 
         GameManager.Instance.ExtremeGauge += ex;
 
-        // Id 1 places the score text half a cell above the object instead of a full cell.
-        float addY   = m_gimmickId == 1 ? 0.5f : 1.0f;
+        // The jump rope places the score text half a cell above the object instead of a full cell.
+        float addY   = m_gimmickId == (int)eGimmick.JUMPROPE ? 0.5f : 1.0f;
                
         Vector3 pos = StageManager.RoundPosition( transform.position );
         pos         = new Vector3( pos.x - 0.18f, pos.y + addY, pos.z - 1.0f );
@@ -176,8 +176,8 @@ public class AnimCollider : MonoBehaviour {
 
             break;
         case eHitState.Left:
-            // For id 7 the left-hit animation is spawned one cell lower.
-            if(m_gimmickId == 7) {
+            // For the iron bar the left-hit animation is spawned one cell lower.
+            if(m_gimmickId == (int)eGimmick.IRONBAR) {
                 v = new Vector3( v.x, v.y - 1.0f, v.z );
             }
 

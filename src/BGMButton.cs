@@ -38,13 +38,13 @@ public class BGMButton : MonoBehaviour
 		   {
 				SingletonMonoBehaviour<SoundManager>.Instance.BGMChange();
 				MainSpriteRenderer.sprite = OffButtonSprite;
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
 		   }
 		   else
 		   {
 				SingletonMonoBehaviour<SoundManager>.Instance.BGMChange();
 				MainSpriteRenderer.sprite = OnButtonSprite;
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
 		   }
 	}
 

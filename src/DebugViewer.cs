@@ -58,7 +58,7 @@ public class DebugViewer : SingletonMonoBehaviour<DebugViewer> {
     {
         // Row index 9 is included, so 10 rows are built and StageObjectsInfo needs at least 10
         // rows of stageW entries.
-        int stageH = 9;
+        int stageH = FixedParameter.STAGE_MAX_HAIGHT_POS_Y;
         int stageW = SingletonMonoBehaviour<StageManager>.Instance.StageWidth;
 
         //デバッグタイルを全て子オブジェクトに格納する親オブジェクトの生成
@@ -95,7 +95,7 @@ public class DebugViewer : SingletonMonoBehaviour<DebugViewer> {
     //デバッグタイルの色を更新する
     private void UpdateTipColor()
     {
-        int stageH = 9;
+        int stageH = FixedParameter.STAGE_MAX_HAIGHT_POS_Y;
         int stageW = SingletonMonoBehaviour<StageManager>.Instance.StageWidth;
 
         for (int h = stageH; h >= 0; h--)

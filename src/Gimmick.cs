@@ -140,8 +140,8 @@ public class Gimmick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         pos = RoundPosition( pos );
         // The piece is shown one cell above the pointer, but only when that lands above row 0. For
         // example, a pointer at y=2 gives y=3, while y=-3 stays -3.
-        if( pos.y + 1.0f > 0.0f ) {
-            pos = new Vector3( pos.x, pos.y + 1.0f, pos.z );
+        if( pos.y + FixedParameter.GIMMICK_DRAG_OFFSET > 0.0f ) {
+            pos = new Vector3( pos.x, pos.y + FixedParameter.GIMMICK_DRAG_OFFSET, pos.z );
         }
         pos = RoundPosition( pos );
 

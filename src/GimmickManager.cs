@@ -18,7 +18,7 @@ public class GimmickManager : SingletonMonoBehaviour<GimmickManager>
     void Awake()
     {
         base.Awake();
-        m_gimmickInfos = new GimmickInfo[8];
+        m_gimmickInfos = new GimmickInfo[FixedParameter.GIMMICK_KIND_NUM];
     }
 
     void Start()
@@ -43,7 +43,7 @@ public class GimmickManager : SingletonMonoBehaviour<GimmickManager>
         {
             // Stops at eight records so the fixed-size array is never overrun, even if the file
             // holds more.
-            if (cnt >= 8) break;
+            if (cnt >= FixedParameter.GIMMICK_KIND_NUM) break;
 
             m_gimmickInfos[cnt] = new GimmickInfo();
 

@@ -396,7 +396,7 @@ public class OL : MonoBehaviour {
 								// Turning back from a wall records a stop point three columns
 								// behind. For example, a wall met at x = 10 makes her stop at x =
 								// 7 on the way back.
-								m_backMovePosition = new Vector3(currentPos.x - 3.0f, currentPos.y, currentPos.z);
+								m_backMovePosition = new Vector3(currentPos.x - FixedParameter.OL_BACK_DISTANCE, currentPos.y, currentPos.z);
 								FlipMoveDir();
 								
 							}
@@ -413,7 +413,7 @@ public class OL : MonoBehaviour {
 							SingletonMonoBehaviour<GimmickSlotManager>.Instance.VisibleSlots();
 							return;
 						} else {    // 進む場合
-							m_backMovePosition = new Vector3(currentPos.x - 3.0f, currentPos.y, currentPos.z);
+							m_backMovePosition = new Vector3(currentPos.x - FixedParameter.OL_BACK_DISTANCE, currentPos.y, currentPos.z);
 							FlipMoveDir();
 
 						}

@@ -36,7 +36,7 @@ public class SEButton : MonoBehaviour
 		// is the reverse of the BGM button.
 		if( SingletonMonoBehaviour<SoundManager>.Instance.SeOnOff )
 		   {
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
 				SingletonMonoBehaviour<SoundManager>.Instance.SEChange();
 				MainSpriteRenderer.sprite = OffButtonSprite;
 		   }
@@ -44,7 +44,7 @@ public class SEButton : MonoBehaviour
 		   {
 				SingletonMonoBehaviour<SoundManager>.Instance.SEChange();
 				MainSpriteRenderer.sprite = OnButtonSprite;
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
 		   }
 	}
 

@@ -24,7 +24,7 @@ public class SaveDataDebug : MonoBehaviour
 		PlayerPrefs.SetInt("SEOnOff", 0);
 
 		// Marks stages 1 to 50 cleared, with all three performance marks set.
-		for(int i = 1; i <= 50; i++)
+		for(int i = 1; i <= FixedParameter.STAGE_NO_MAX; i++)
 		{
 			PlayerPrefs.SetInt("StageClearInfo" + i, 2);
 			PlayerPrefs.SetInt("StagePerformance1_" + i, 1);

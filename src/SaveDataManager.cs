@@ -177,7 +177,7 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
 
     public void StageClearSetUp()
     {
-        for (int i = 1; i <= 50; i++)
+        for (int i = 1; i <= FixedParameter.STAGE_NO_MAX; i++)
         {
             if (!PlayerPrefs.HasKey("StageClearInfo" + i.ToString()))
             {
@@ -197,7 +197,7 @@ public class SaveDataManager : SingletonMonoBehaviour<SaveDataManager>
     //ステージ達成状況の取得と登録
     public void StagePerformanceSetUp()
     {
-        for (int i = 1; i <= 50; i++)
+        for (int i = 1; i <= FixedParameter.STAGE_NO_MAX; i++)
         {
             if (!PlayerPrefs.HasKey("StagePerformance1_" + i.ToString()))
             {

@@ -8,7 +8,7 @@ public class StageInfo
     public StageInfo()
     {
         no = 0;
-        this.gimmick_num = new int[8];
+        this.gimmick_num = new int[FixedParameter.GIMMICK_KIND_NUM];
         this.start_time = "0:00";
         this.perform_third = 0;
     }

@@ -119,7 +119,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
     {
         get { return this.m_prevPlayStageNo; }
         set { 
-            if(value<=50)
+            if(value<=FixedParameter.STAGE_NO_MAX)
                 this.m_prevPlayStageNo = value; 
         }
     }
@@ -140,15 +140,15 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
         DontDestroyOnLoad(this.gameObject);
         // There is one entry per stage, 1 to 50, stored at index stageNo - 1. Start fills them, so
         // every entry must already exist.
-        m_stagesInfo = new StageInfo[50];
-        for (int i = 0; i < 50; ++i) {
+        m_stagesInfo = new StageInfo[FixedParameter.STAGE_NO_MAX];
+        for (int i = 0; i < FixedParameter.STAGE_NO_MAX; ++i) {
             m_stagesInfo[i] = new StageInfo();
         }
         
         // Seven slots. LoadSlotInfo compacts the eight gimmick counts into these, so a stage may
         // give a nonzero count to at most seven gimmick kinds.
-        m_slotGimmick = new eGimmick[7];
-        m_slotGimmickNum = new int[7];
+        m_slotGimmick = new eGimmick[FixedParameter.GIMMICK_SLOT_NUM];
+        m_slotGimmickNum = new int[FixedParameter.GIMMICK_SLOT_NUM];
     }
 
     //======================================================
@@ -162,7 +162,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
 
         // Every stage header is read up front, so a missing or malformed stageInfoNN asset fails
         // at startup rather than when that stage is chosen.
-        for (int i = 1; i <= 50; ++i)
+        for (int i = 1; i <= FixedParameter.STAGE_NO_MAX; ++i)
         {
             LoadStageGimmickInfo(i);
         }
@@ -183,7 +183,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
     void LoadStageGimmickInfo(int stageNo)
     {
         // Numbers outside 1 to 50 are ignored without loading anything.
-        if (stageNo < 1 || stageNo > 50)
+        if (stageNo < 1 || stageNo > FixedParameter.STAGE_NO_MAX)
         {
             //エラー
             return;
@@ -270,13 +270,13 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
     {
         // Clears the counts so that slots beyond those used by this stage read 0. Their gimmick
         // kind keeps whatever the previous stage left there.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < FixedParameter.GIMMICK_SLOT_NUM; i++)
         {
             m_slotGimmickNum[i] = 0;
         }
 
         int slotNum = 0;
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < FixedParameter.GIMMICK_KIND_NUM; i++)
         {
             int haveGimmickNum = m_stagesInfo[stageNo - 1].gimmick_num[i];
             if (haveGimmickNum < 1)
@@ -307,7 +307,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
     {
 
         // Numbers outside 1 to 50 build nothing and leave the previous grid in place.
-        if (stageNo < 1 || stageNo > 50)
+        if (stageNo < 1 || stageNo > FixedParameter.STAGE_NO_MAX)
         {
             //エラー
             return;
@@ -327,7 +327,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
 
         // Grid rows 0 to 9. The first map line becomes row 9, and each later line is one row
         // lower.
-        int raw = 9;
+        int raw = FixedParameter.STAGE_MAX_HAIGHT_POS_Y;
         m_stageObjectsInfo = new eStageObjectsInfo[raw + 1][];
 
 
@@ -471,7 +471,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                         // equal to 16 are excluded from the first two cases. The check reads row
                         // raw+1, which was filled on the previous line, so rows must keep being
                         // parsed top to bottom.
-                        if ((raw + 1 <= 9 && m_stageObjectsInfo[raw + 1][i] == eStageObjectsInfo.SPACE && (haziToGT != 16 || haziToP != 16)) ||
+                        if ((raw + 1 <= FixedParameter.STAGE_MAX_HAIGHT_POS_Y && m_stageObjectsInfo[raw + 1][i] == eStageObjectsInfo.SPACE && (haziToGT != 16 || haziToP != 16)) ||
                         (i + 1 < values.Length && int.Parse(values[i + 1]) / 1000 == 0 && int.Parse(values[i + 1]) % 1000 / 10 == 0 && int.Parse(values[i + 1]) % 10 < 3 && (haziToGT != 16 || haziToP != 16)) ||
                         (i + 2 < values.Length && int.Parse(values[i + 2]) % 10 == 0) ||
                         (i > 0 && m_stageObjectsInfo[raw][i - 1] == eStageObjectsInfo.GOAL) || i == 0)
@@ -485,14 +485,13 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                 }
 
                 //画像を配置
-                float sigh = 60;
                 // Each sprite is a 60×60 pixel cut from the atlas. For example, sprite column 34
                 // and sprite row 12 give a rect at (2040, 720). Sixty pixels per unit makes each
                 // tile exactly one world unit.
-                int ix = haziToGT * (int)sigh;
-                int iy = haziToP * (int)sigh;
+                int ix = haziToGT * (int)FixedParameter.MAPTIP_SIZE;
+                int iy = haziToP * (int)FixedParameter.MAPTIP_SIZE;
                 SpriteRenderer renderer = sample.GetComponent<SpriteRenderer>();
-                renderer.sprite = Sprite.Create(m_stageTexture, new Rect(ix, iy, sigh, sigh), new Vector2(0.5f, 0.5f), sigh, 1);
+                renderer.sprite = Sprite.Create(m_stageTexture, new Rect(ix, iy, FixedParameter.MAPTIP_SIZE, FixedParameter.MAPTIP_SIZE), new Vector2(0.5f, 0.5f), FixedParameter.PIXELS_TO_UNITS, 1);
 
                 // Lines below row 0 are still drawn but are not recorded in the grid.
                 if (raw < 0)
@@ -594,43 +593,43 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
             case "Box"://縦横２
                 gmkinfo = eStageObjectsInfo.GIMMICK_BOX;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_BOX_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[0];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.BOX];
                 break;
             case "JumpRope"://縦横２
                 gmkinfo = eStageObjectsInfo.GIMMICK_JUMPROPE;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_JUMPROPE_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[1];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.JUMPROPE];
                 break;
             case "Ball":
                 gmkinfo = eStageObjectsInfo.GIMMICK_BALL;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_BALL_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[2];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.BALL];
                 break;
             case "JumpBox":
                 // A jump box writes only its fire cell. Its own cell is written as SPACE.
                 gmkinfo =eStageObjectsInfo.SPACE;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_JUMPBOX_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[3];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.JUMPBOX];
                 break;
             case "Car":
                 gmkinfo = eStageObjectsInfo.GIMMICK_CAR;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_CAR_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[4];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.CAR];
                 break;
             case "Bicycle":
                 gmkinfo = eStageObjectsInfo.GIMMICK_BICYCLE;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_BICYCLE_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[5];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.BICYCLE];
                 break;
             case "Hopping":
                 gmkinfo = eStageObjectsInfo.GIMMICK_HOPPING;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_HOPPING_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[6];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.HOPPING];
                 break;
             case "IronBar":
                 gmkinfo = eStageObjectsInfo.GIMMICK_IRONBAR;
                 gmkinfo_fire = eStageObjectsInfo.GIMMICK_IRONBAR_FIRE;
-                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[7];
+                gimmickInfo = SingletonMonoBehaviour<GimmickManager>.Instance.GimmickInfos[(int)eGimmick.IRONBAR];
                 break;
 
             default:
@@ -734,7 +733,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
         //特定の高さ 例:多きすぎず、低すぎずの幅
         //y軸の上限、下限、x軸の上限、下限
 
-        if ((pos.y <= 0 || pos.x >= m_goalPosision.x - 2) || pos.x <= m_startPosision.x || pos.y>=7|| pos.x>=m_goalPosision.x-4)
+        if ((pos.y <= 0 || pos.x >= m_goalPosision.x - 2) || pos.x <= m_startPosision.x || pos.y>=FixedParameter.GIMMICK_PUT_MAX_HAIGHT|| pos.x>=m_goalPosision.x-4)
         {
             return false;
         }
@@ -820,7 +819,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
         {
             // Cells at space offsets must be SPACE, the character or any fire value.
             if (((int)pos.y + (int)checkFirePos[i].y < 0 || (int)pos.x + (int)checkFirePos[i].x < 0) ||
-                ((int)pos.x + (int)checkFirePos[i].x >= m_stageWidth || (int)pos.y + (int)checkFirePos[i].y >= 9) ||
+                ((int)pos.x + (int)checkFirePos[i].x >= m_stageWidth || (int)pos.y + (int)checkFirePos[i].y >= FixedParameter.STAGE_MAX_HAIGHT_POS_Y) ||
                 (m_stageObjectsInfo[(int)pos.y + (int)checkFirePos[i].y][(int)pos.x + (int)checkFirePos[i].x] != eStageObjectsInfo.SPACE
                 &&m_stageObjectsInfo[(int)pos.y + (int)checkFirePos[i].y][(int)pos.x + (int)checkFirePos[i].x] != eStageObjectsInfo.OL
                 && m_stageObjectsInfo[(int)pos.y + (int)checkFirePos[i].y][(int)pos.x + (int)checkFirePos[i].x] < eStageObjectsInfo.GIMMICK_BOX_FIRE))
@@ -837,7 +836,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
            
             // Cells at block offsets must be floor, a box or the start tile.
             if (((int)pos.y + (int)checkBlockPos[i].y < 0 || (int)pos.x + (int)checkBlockPos[i].x < 0) ||
-                ((int)pos.x + (int)checkBlockPos[i].x >= m_stageWidth || (int)pos.y + (int)checkBlockPos[i].y >= 9) ||
+                ((int)pos.x + (int)checkBlockPos[i].x >= m_stageWidth || (int)pos.y + (int)checkBlockPos[i].y >= FixedParameter.STAGE_MAX_HAIGHT_POS_Y) ||
                 (m_stageObjectsInfo[(int)pos.y + (int)checkBlockPos[i].y][(int)pos.x + (int)checkBlockPos[i].x] != eStageObjectsInfo.BLOCK
                 && m_stageObjectsInfo[(int)pos.y + (int)checkBlockPos[i].y][(int)pos.x + (int)checkBlockPos[i].x] != eStageObjectsInfo.GIMMICK_BOX &&
                 m_stageObjectsInfo[(int)pos.y + (int)checkBlockPos[i].y][(int)pos.x + (int)checkBlockPos[i].x] != eStageObjectsInfo.START))
@@ -872,7 +871,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                 {
                     // Each continuous space cell must be in the grid and be SPACE or fire.
                     if (((int)retPos.y + (int)checkCoutinuousSpacePos[i].y < 0 || (int)retPos.x + (int)checkCoutinuousSpacePos[i].x < 0) ||
-                        ((int)retPos.x + (int)checkCoutinuousSpacePos[i].x >= m_stageWidth || (int)retPos.y + (int)checkCoutinuousSpacePos[i].y >= 9) ||
+                        ((int)retPos.x + (int)checkCoutinuousSpacePos[i].x >= m_stageWidth || (int)retPos.y + (int)checkCoutinuousSpacePos[i].y >= FixedParameter.STAGE_MAX_HAIGHT_POS_Y) ||
                         (m_stageObjectsInfo[(int)retPos.y + (int)checkCoutinuousSpacePos[i].y][(int)retPos.x + (int)checkCoutinuousSpacePos[i].x] != eStageObjectsInfo.SPACE &&
                         m_stageObjectsInfo[(int)retPos.y + (int)checkCoutinuousSpacePos[i].y][(int)retPos.x + (int)checkCoutinuousSpacePos[i].x] < eStageObjectsInfo.GIMMICK_BOX_FIRE))
                     {
@@ -893,7 +892,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                     for (int i = 0; i < length; ++i)
                     {
                         if (((int)retPos.y + (int)checkCoutinuousBlockPos[i].y < 0 || (int)retPos.x + (int)checkCoutinuousBlockPos[i].x < 0) ||
-                            ((int)retPos.x + (int)checkCoutinuousBlockPos[i].x >= m_stageWidth || (int)retPos.y + (int)checkCoutinuousBlockPos[i].y >= 9) ||
+                            ((int)retPos.x + (int)checkCoutinuousBlockPos[i].x >= m_stageWidth || (int)retPos.y + (int)checkCoutinuousBlockPos[i].y >= FixedParameter.STAGE_MAX_HAIGHT_POS_Y) ||
                             (m_stageObjectsInfo[(int)retPos.y + (int)checkCoutinuousBlockPos[i].y][(int)retPos.x + (int)checkCoutinuousBlockPos[i].x] != eStageObjectsInfo.BLOCK &&
                             m_stageObjectsInfo[(int)retPos.y + (int)checkCoutinuousBlockPos[i].y][(int)retPos.x + (int)checkCoutinuousBlockPos[i].x] != eStageObjectsInfo.GIMMICK_BOX))
                         {

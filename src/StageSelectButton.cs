@@ -46,7 +46,7 @@ public class StageSelectButton: MonoBehaviour
 	//---------------------------------------------------
 	public void OnButtonDown()
     {
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
 
 		Text Number = transform.GetComponentInChildren<Text>();
 		// The stage must be set on GameManager before MainGame is loaded.

@@ -6,7 +6,7 @@ public class StartButton : MonoBehaviour
     {
 		// Starts the fade to the stage select scene and plays the click sound.
 		SingletonMonoBehaviour<FadeSequenceManager>.Instance.LoadLevel("StageSelect");
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
 
     }
 }

@@ -85,6 +85,6 @@ public class ToCreditButton : MonoBehaviour
     {
 		//UIを縮めて閉じる処理.
 		m_step = eStep.OptionClose;
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
     }
 }

@@ -52,7 +52,7 @@ public class ToSettingButton : MonoBehaviour
 		m_bgPanel.SetActive(true);
 		m_optionPanel.SetActive(true);
 		m_optionPanel.transform.localScale = m_size;
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(0);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)Define.eSE.decided);
 	}
     
 }
