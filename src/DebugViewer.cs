@@ -73,16 +73,15 @@ public class DebugViewer : SingletonMonoBehaviour<DebugViewer> {
             for (int w = 0; w < stageW; w++)
             {
                 // Placed at z −0.5, one tile per integer cell, in front of objects at z 0.
-                Vector3 tipPos = new Vector3((float)w, (float)h, -0.5f);
+                Vector3 tipPos = new Vector3(w, h, -0.5f);
                 GameObject tip = Instantiate(m_debugTipPrefab, tipPos, Quaternion.identity) as GameObject;
 
                 StageManager.eStageObjectsInfo info =
                     SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[h][w];
 
                 m_debugTipsRenderer[h][w] = tip.GetComponent<SpriteRenderer>();
-                Color tipColor = Color.clear;
                 // Info values with no entry in the colour table are shown in red.
-                tipColor =
+                Color tipColor =
                     (int)info >= FixedParameter.DEBUG_STAGE_OBJECT_INFO_COLOR.Length ? Color.red
                     : FixedParameter.DEBUG_STAGE_OBJECT_INFO_COLOR[(int)info];
                 m_debugTipsRenderer[h][w].color = tipColor;
@@ -106,8 +105,7 @@ public class DebugViewer : SingletonMonoBehaviour<DebugViewer> {
                 StageManager.eStageObjectsInfo info =
                     SingletonMonoBehaviour<StageManager>.Instance.StageObjectsInfo[h][w];
 
-                Color tipColor = Color.clear;
-                tipColor =
+                Color tipColor =
                     (int)info >= FixedParameter.DEBUG_STAGE_OBJECT_INFO_COLOR.Length ? Color.red
                     : FixedParameter.DEBUG_STAGE_OBJECT_INFO_COLOR[(int)info];
                 m_debugTipsRenderer[h][w].color = tipColor;

@@ -76,13 +76,9 @@ public class Gimmick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
     // Position値を四捨五入。
     private Vector3 RoundPosition( Vector3 pos ) {
 
-        Vector3 v = Vector3.zero;
-
         // Z is forced to 0, so the result is only usable as a grid cell. For example, (2.6, 3.4,
         // -1) becomes (3, 3, 0).
-        v = new Vector3( Mathf.Round( pos.x ), Mathf.Round( pos.y ), 0.0f );
-
-        return v;
+        return new Vector3( Mathf.Round( pos.x ), Mathf.Round( pos.y ), 0.0f );
     }
 
     public void OnBeginDrag( PointerEventData eventData ) {
@@ -131,12 +127,8 @@ public class Gimmick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
             return;
         }
         
-        // Position計算
-        Vector3 pos = RoundPosition( m_parentObj.transform.position );
-
-        // This overwrites the rounded parent position computed just above, so the pointer alone
-        // decides the target cell.
-        pos = Camera.main.ScreenToWorldPoint( eventData.position );      // 位置座標
+        // Position計算: the pointer alone decides the target cell.
+        Vector3 pos = Camera.main.ScreenToWorldPoint( eventData.position );      // 位置座標
         pos = RoundPosition( pos );
         // The piece is shown one cell above the pointer, but only when that lands above row 0. For
         // example, a pointer at y=2 gives y=3, while y=-3 stays -3.
@@ -186,7 +178,7 @@ public class Gimmick : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragH
         GameManager.Instance.IsDragging = false;
 
         // ギミックをボードに置けるか
-        if( !StageManager.Instance.CheckGimmickPut( RoundPosition( m_parentObj.transform.position ), m_gimmick ) || RoundPosition( m_parentObj.transform.position ).y <= 0.0f ) {
+        if( !StageManager.Instance.CheckGimmickPut( pos, m_gimmick ) || pos.y <= 0.0f ) {
             m_parentObj.transform.position = m_beginDragPos;
             m_parentObj.GetComponent<SpriteRenderer>().color = Color.white;
         } else {

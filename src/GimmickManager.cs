@@ -89,7 +89,7 @@ public class GimmickManager : SingletonMonoBehaviour<GimmickManager>
             lineStr = reader.ReadLine();
             text = lineStr.Split(',');
             // Only the value 1 turns the flag on; any other integer reads as false.
-            m_gimmickInfos[cnt].isContinuous = Int32.Parse(text[0]) == 1 ? true : false;
+            m_gimmickInfos[cnt].isContinuous = Int32.Parse(text[0]) == 1;
 
             //isContinuousがtrueのとき
             if (m_gimmickInfos[cnt].isContinuous)

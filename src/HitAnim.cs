@@ -39,7 +39,7 @@ public class HitAnim : MonoBehaviour {
             break;
         case eState.Fall:
             // Moves a fixed distance per frame, not per second, so fall speed follows frame rate.
-            transform.transform.Translate(0.0f,-m_fallSpeed,0.0f);
+            transform.Translate(0.0f,-m_fallSpeed,0.0f);
 
             // Being destroyed below y=-3 does not stop this frame's landing check from running.
             if(transform.position.y <= -3.0f) {

@@ -213,8 +213,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                     case 0:
                         for (int j = 0; j < values.Length; ++j)
                         {
-                            int gimmickHaveNum = int.Parse(values[j]);
-                            m_stagesInfo[stageNo - 1].gimmick_num[j] = gimmickHaveNum;
+                            m_stagesInfo[stageNo - 1].gimmick_num[j] = int.Parse(values[j]);
 
 
                         }
@@ -225,13 +224,11 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                         break;
                     case 2:
                         //エクストリームゲージ最大値
-                        int extGmax = int.Parse(values[0]);
-                        m_stagesInfo[stageNo - 1].extreme_gauge_max = extGmax;
+                        m_stagesInfo[stageNo - 1].extreme_gauge_max = int.Parse(values[0]);
                         break;
                     case 3:
                         //(暫定)ギブス渡す時間
-                        int performTl = int.Parse(values[0]);
-                        m_stagesInfo[stageNo - 1].perform_third = performTl;
+                        m_stagesInfo[stageNo - 1].perform_third = int.Parse(values[0]);
                         break;
 
                 }
@@ -255,9 +252,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
     {
         // Snaps to the nearest whole tile and drops z. For example, (3.6, 1.4, 5) becomes (4, 1,
         // 0).
-        Vector3 roundPos = Vector3.zero;
-        roundPos = new Vector3(Mathf.Round(pos.x), Mathf.Round(pos.y), 0f);
-        return roundPos;
+        return new Vector3(Mathf.Round(pos.x), Mathf.Round(pos.y), 0f);
     }
 
 
