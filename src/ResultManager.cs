@@ -201,18 +201,18 @@ public class ResultManager : MonoBehaviour {
 	//-------------テキストレイヤー--------------------//
 	void PopUp(){
         //テキスト画面表示
-		int j=GameManager.Instance.CurrentStageInfo.no % 10;
+		int areaStageNo=GameManager.Instance.CurrentStageInfo.no % 10;
 		// Stages are numbered in groups of ten: stage 23 shows "3 - 3" and stage 20 shows "2 -
 		// 10", because a remainder of 0 means the last stage of the previous group.
-		int zmap=GameManager.Instance.CurrentStageInfo.no / 10;
+		int areaNo=GameManager.Instance.CurrentStageInfo.no / 10;
 
-		if (j == 0) {
-			j=10;
+		if (areaStageNo == 0) {
+			areaStageNo=10;
 		} else {
-			zmap+=1;
+			areaNo+=1;
 		}
 
-		stageText.text = "勤務先 " + zmap + " - "+ j;
+		stageText.text = "勤務先 " + areaNo + " - "+ areaStageNo;
 
 		m_timer += Time.deltaTime;
 		
@@ -242,28 +242,24 @@ public class ResultManager : MonoBehaviour {
 	void UpdateResultTimeText(){
 	    // Positive or zero means early and fills the early text; negative is late, so the sign is
 	    // flipped and the early texts are hidden instead.
-	    int jkn = GameManager.Instance.MinutesEarlyTime;
+	    int minutes = GameManager.Instance.MinutesEarlyTime;
 
-        string jkn2 ;
-		
-		if (jkn >= 0)
+		if (minutes >= 0)
 		{
-            jkn2 = jkn.ToString();
-            timetxt1.text = jkn2;
+            timetxt1.text = minutes.ToString();
             
-            Color alpha2 = new Color(1f, 1f, 1f, 0f);
-            timetxt2.color = alpha2;
-            timetxtLate.color = alpha2;
+            Color transparent = new Color(1f, 1f, 1f, 0f);
+            timetxt2.color = transparent;
+            timetxtLate.color = transparent;
         }
 		else
 		{
-            jkn *= -1;
-            jkn2 = jkn.ToString();
-            timetxt2.text = jkn2;
+            minutes *= -1;
+            timetxt2.text = minutes.ToString();
 
-            Color alpha2 = new Color(1f, 1f, 1f, 0f);
-            timetxt1.color = alpha2;
-            timetxtEary.color = alpha2;
+            Color transparent = new Color(1f, 1f, 1f, 0f);
+            timetxt1.color = transparent;
+            timetxtEary.color = transparent;
         }
 
 	}
@@ -316,14 +312,14 @@ public class ResultManager : MonoBehaviour {
 
         	// The step ends when the curve reaches 1, so the curve's final key must be at least 1
         	// or the badge never finishes.
-        	float ok = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);
-			alpha = Mathf.Lerp(0f, 1f, ok);//時間経過でパフォーマンス獲得画像の透明解除
-            UPsize = Mathf.Lerp(scaleXY, 1f, ok);
+        	float progress1 = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);
+			alpha = Mathf.Lerp(0f, 1f, progress1);//時間経過でパフォーマンス獲得画像の透明解除
+            UPsize = Mathf.Lerp(scaleXY, 1f, progress1);
 
             m_img_performance1.color = new Color(1f, 1f, 1f, alpha);
 
             img_obj1.transform.localScale = new Vector3(UPsize, UPsize, 1);
-            if(ok >= 1f){
+            if(progress1 >= 1f){
                 m_performFxs[0].Play();
 				m_animStep = eAnimStep.Perform2;
                 m_performTimer = 0f;
@@ -338,13 +334,13 @@ public class ResultManager : MonoBehaviour {
 				break;
 			}
 			
-			float ok2 = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);
-			alpha = Mathf.Lerp(0f, 1f, ok2);//時間経過でパフォーマンス獲得画像の透明解除
-            UPsize = Mathf.Lerp(scaleXY, 1f, ok2);
+			float progress2 = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);
+			alpha = Mathf.Lerp(0f, 1f, progress2);//時間経過でパフォーマンス獲得画像の透明解除
+            UPsize = Mathf.Lerp(scaleXY, 1f, progress2);
             m_img_performance2.color = new Color(1f, 1f, 1f, alpha);
             img_obj2.transform.localScale = new Vector3(UPsize, UPsize, 1);
 
-            if (ok2 >= 1f){
+            if (progress2 >= 1f){
                 m_performFxs[1].Play();
                 m_animStep = eAnimStep.Perform3;
                 m_performTimer = 0f;
@@ -359,12 +355,12 @@ public class ResultManager : MonoBehaviour {
 				break;
 			}
 
-            float ok3 = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);
-			alpha = Mathf.Lerp(0f, 1f, ok3);//時間経過でパフォーマンス獲得画像の透明解除
-            UPsize = Mathf.Lerp(scaleXY, 1f, ok3);
+            float progress3 = m_performFxCurve.Evaluate(m_performTimer / s_PerformTime);
+			alpha = Mathf.Lerp(0f, 1f, progress3);//時間経過でパフォーマンス獲得画像の透明解除
+            UPsize = Mathf.Lerp(scaleXY, 1f, progress3);
             m_img_performance3.color = new Color(1f, 1f, 1f, alpha);
             img_obj3.transform.localScale = new Vector3(UPsize, UPsize, 1);
-            if (ok3 >= 1f){
+            if (progress3 >= 1f){
                 m_performFxs[2].Play();
                 m_animStep = eAnimStep.End;
                 m_performTimer = 0f;

@@ -197,7 +197,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
         //ステージ番号
         m_stagesInfo[stageNo - 1].no = stageNo;
         //スロットのステージギミック情報
-        int sendCnt = 0;
+        int lineCnt = 0;
         // Line 0 holds the per-gimmick counts, one column per gimmick index. Lines 1 to 3 hold the
         // start time, the maximum extreme gauge and perform_third, each taken from the first
         // column. Any later lines are read but not used.
@@ -208,7 +208,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
             string[] values = line.Split(',');
             for (int i = 0; i < values.Length; ++i)
             {
-                switch (sendCnt)
+                switch (lineCnt)
                 {
                     case 0:
                         for (int j = 0; j < values.Length; ++j)
@@ -236,7 +236,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
             }
             // The line counter advances once per line, so the file's line order decides which
             // field each line fills.
-            sendCnt++;
+            lineCnt++;
         }
     }
 
@@ -322,8 +322,8 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
 
         // Grid rows 0 to 9. The first map line becomes row 9, and each later line is one row
         // lower.
-        int raw = FixedParameter.STAGE_MAX_HAIGHT_POS_Y;
-        m_stageObjectsInfo = new eStageObjectsInfo[raw + 1][];
+        int row = FixedParameter.STAGE_MAX_HAIGHT_POS_Y;
+        m_stageObjectsInfo = new eStageObjectsInfo[row + 1][];
 
 
 
@@ -334,28 +334,28 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
         //初期化はInspectorから行ってます
 
         //背景	
-        int splitNo = int.Parse(values[0]);
+        int backgroundNo = int.Parse(values[0]);
         //環境エフェクト	
         int ambEffectNo = int.Parse(values[1]);
         //チュートリアルの余白の作成番号
         int tutorialNo = int.Parse(values[2]);
         //背景画像番号、エフェクト番号※0以下はランダム要素入れる
-        int splitOpNo = -1;
-        int splitAmbOpNo = -1;
+        int chosenBackgroundNo = -1;
+        int chosenAmbEffectNo = -1;
         // A background number of 0 or less picks at random.
-        if (splitNo <= 0)
+        if (backgroundNo <= 0)
         {
             // The upper bound is exclusive, so this yields 1 to Length+2, and anything above
             // Length folds to 1. For example, with 3 backgrounds, 4 and 5 both become 1, so
             // background 1 comes up 3 times in 5.
-            splitOpNo = Random.Range(1, m_backgroundPrefab.Length + 3);
+            chosenBackgroundNo = Random.Range(1, m_backgroundPrefab.Length + 3);
             //背景の割合候集計
-            if (splitOpNo > m_backgroundPrefab.Length)
+            if (chosenBackgroundNo > m_backgroundPrefab.Length)
             {
-                splitOpNo = 1;
+                chosenBackgroundNo = 1;
             }
             //背景画像を親オブジェクトに入れてステージ生成
-            GameObject backgroundObject = Instantiate(m_backgroundPrefab[(splitOpNo - 1)], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
+            GameObject backgroundObject = Instantiate(m_backgroundPrefab[(chosenBackgroundNo - 1)], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
             backgroundObject.transform.SetParent(Camera.main.gameObject.transform);
             // Background prefabs are children of the main camera, so they follow it. Their local z
             // of 20 places them behind the tiles.
@@ -364,24 +364,24 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
 
             // Gives 0 to Length, where 0 means no effect. An effect is added only when the random
             // background is not number 1.
-            splitAmbOpNo = Random.Range(0, m_ambEffectPrefab.Length + 1);
-            if (splitOpNo > 1 && splitAmbOpNo > 0)
+            chosenAmbEffectNo = Random.Range(0, m_ambEffectPrefab.Length + 1);
+            if (chosenBackgroundNo > 1 && chosenAmbEffectNo > 0)
             {
 
                 //背景画像を親オブジェクトに入れてステージ生成
-                GameObject ambSample = Instantiate(m_ambEffectPrefab[splitAmbOpNo - 1], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
-                ambSample.transform.SetParent(Camera.main.gameObject.transform);
+                GameObject ambEffect = Instantiate(m_ambEffectPrefab[chosenAmbEffectNo - 1], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
+                ambEffect.transform.SetParent(Camera.main.gameObject.transform);
 
             }
         }
         else
         {
             //背景画像
-            if (splitNo > 0)
+            if (backgroundNo > 0)
             {
-                splitOpNo = splitNo;
+                chosenBackgroundNo = backgroundNo;
                 //背景画像を親オブジェクトに入れてステージ生成
-                GameObject backgroundObject = Instantiate(m_backgroundPrefab[(splitNo - 1)], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
+                GameObject backgroundObject = Instantiate(m_backgroundPrefab[(backgroundNo - 1)], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
                 backgroundObject.transform.SetParent(Camera.main.gameObject.transform);
                 backgroundObject.transform.localPosition = new Vector3(0, 2, 20);
 
@@ -391,8 +391,8 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
             if (ambEffectNo > 0)
             {
                 //エフェクト生成
-                GameObject ambSample = Instantiate(m_ambEffectPrefab[ambEffectNo - 1], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
-                ambSample.transform.SetParent(Camera.main.gameObject.transform);
+                GameObject ambEffect = Instantiate(m_ambEffectPrefab[ambEffectNo - 1], Camera.main.gameObject.transform.position, Quaternion.identity) as GameObject;
+                ambEffect.transform.SetParent(Camera.main.gameObject.transform);
             }
         }
 
@@ -413,9 +413,9 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
             values = line.Split(',');
 
             //ステージ情報配列生成
-            if (raw >= 0)
+            if (row >= 0)
             {
-                m_stageObjectsInfo[raw] = new eStageObjectsInfo[values.Length];
+                m_stageObjectsInfo[row] = new eStageObjectsInfo[values.Length];
             }
             //マップ生成
             for (int i = 0; i < values.Length; ++i)
@@ -427,54 +427,54 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                 int bitInfo = int.Parse(values[i]);
 
                 //空白なら何もしない
-                int haziToP = bitInfo / 1000;
-                int haziToGT = bitInfo % 1000 / 10;
+                int spriteRow = bitInfo / 1000;
+                int spriteColumn = bitInfo % 1000 / 10;
                 int tileKind = bitInfo % 10;
 
 
 
                 // When both sprite numbers are 0 the cell is empty: no tile is created and the
                 // cell is recorded as SPACE.
-                if (haziToGT == 0 && haziToP == 0)
+                if (spriteColumn == 0 && spriteRow == 0)
                 {
-                    if (raw >= 0)
+                    if (row >= 0)
                     {
-                        m_stageObjectsInfo[raw][i] = eStageObjectsInfo.SPACE;
+                        m_stageObjectsInfo[row][i] = eStageObjectsInfo.SPACE;
                     }
                     continue;
                 }
 
                 //タイルの位置情報を設定
-                Vector3 createPos = new Vector3(i, raw, 0f);
+                Vector3 createPos = new Vector3(i, row, 0f);
 
                 //タイル生成
-                GameObject sample = Instantiate(m_stageTipPrafab, createPos, Quaternion.identity) as GameObject;
-                sample.transform.parent = stageObj.transform;
+                GameObject tip = Instantiate(m_stageTipPrafab, createPos, Quaternion.identity) as GameObject;
+                tip.transform.parent = stageObj.transform;
 
-                if (raw >= 0)
+                if (row >= 0)
                 {
 
                     // Only sprite rows below 14 get a 2D collider.
-                    if (haziToP < 14)
+                    if (spriteRow < 14)
                     {
                         //コライダーのアタッチ
-                        sample.AddComponent<BoxCollider2D>();
+                        tip.AddComponent<BoxCollider2D>();
                         // The extra 3D collider is added to edge tiles. These are tiles with an
                         // empty cell above them, tiles whose right neighbour is empty with tile
                         // kind below 3, tiles two cells left of a start cell, tiles just right of
                         // the goal, and tiles in the first column. Tiles with both sprite numbers
-                        // equal to 16 are excluded from the first two cases. The check reads row
-                        // raw+1, which was filled on the previous line, so rows must keep being
+                        // equal to 16 are excluded from the first two cases. The check reads
+                        // row+1, which was filled on the previous line, so rows must keep being
                         // parsed top to bottom.
-                        if ((raw + 1 <= FixedParameter.STAGE_MAX_HAIGHT_POS_Y && m_stageObjectsInfo[raw + 1][i] == eStageObjectsInfo.SPACE && (haziToGT != 16 || haziToP != 16)) ||
-                        (i + 1 < values.Length && int.Parse(values[i + 1]) / 1000 == 0 && int.Parse(values[i + 1]) % 1000 / 10 == 0 && int.Parse(values[i + 1]) % 10 < 3 && (haziToGT != 16 || haziToP != 16)) ||
+                        if ((row + 1 <= FixedParameter.STAGE_MAX_HAIGHT_POS_Y && m_stageObjectsInfo[row + 1][i] == eStageObjectsInfo.SPACE && (spriteColumn != 16 || spriteRow != 16)) ||
+                        (i + 1 < values.Length && int.Parse(values[i + 1]) / 1000 == 0 && int.Parse(values[i + 1]) % 1000 / 10 == 0 && int.Parse(values[i + 1]) % 10 < 3 && (spriteColumn != 16 || spriteRow != 16)) ||
                         (i + 2 < values.Length && int.Parse(values[i + 2]) % 10 == 0) ||
-                        (i > 0 && m_stageObjectsInfo[raw][i - 1] == eStageObjectsInfo.GOAL) || i == 0)
+                        (i > 0 && m_stageObjectsInfo[row][i - 1] == eStageObjectsInfo.GOAL) || i == 0)
                         {
-                            GameObject sample2 = new GameObject("Collider");
-                            sample2.AddComponent<BoxCollider>();
-                            sample2.transform.SetParent(sample.transform);
-                            sample2.transform.localPosition = Vector3.zero;
+                            GameObject colliderObj = new GameObject("Collider");
+                            colliderObj.AddComponent<BoxCollider>();
+                            colliderObj.transform.SetParent(tip.transform);
+                            colliderObj.transform.localPosition = Vector3.zero;
                         }
                     }
                 }
@@ -483,13 +483,13 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                 // Each sprite is a 60×60 pixel cut from the atlas. For example, sprite column 34
                 // and sprite row 12 give a rect at (2040, 720). Sixty pixels per unit makes each
                 // tile exactly one world unit.
-                int ix = haziToGT * (int)FixedParameter.MAPTIP_SIZE;
-                int iy = haziToP * (int)FixedParameter.MAPTIP_SIZE;
-                SpriteRenderer renderer = sample.GetComponent<SpriteRenderer>();
+                int ix = spriteColumn * (int)FixedParameter.MAPTIP_SIZE;
+                int iy = spriteRow * (int)FixedParameter.MAPTIP_SIZE;
+                SpriteRenderer renderer = tip.GetComponent<SpriteRenderer>();
                 renderer.sprite = Sprite.Create(m_stageTexture, new Rect(ix, iy, FixedParameter.MAPTIP_SIZE, FixedParameter.MAPTIP_SIZE), new Vector2(0.5f, 0.5f), FixedParameter.PIXELS_TO_UNITS, 1);
 
                 // Lines below row 0 are still drawn but are not recorded in the grid.
-                if (raw < 0)
+                if (row < 0)
                 {
                     continue;
                 }
@@ -497,45 +497,45 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
                 {
                     case 0://StartPoint
 
-                        sample.tag = "StartPoint";
+                        tip.tag = "StartPoint";
 
                         // The walking character spawns one row above the start tile.
-                        createOLPos = new Vector3(i, raw + 1, 0f);
+                        createOLPos = new Vector3(i, row + 1, 0f);
 
-                        m_startPosision = new Vector2(i, raw);
-                        m_stageObjectsInfo[raw][i] = eStageObjectsInfo.START;
+                        m_startPosision = new Vector2(i, row);
+                        m_stageObjectsInfo[row][i] = eStageObjectsInfo.START;
                         //家の画像　ステージデータにしこみ
-                        GameObject sample4 = Instantiate(m_housePrefab, new Vector3(i, raw, 0.1f), Quaternion.identity) as GameObject;
+                        GameObject house = Instantiate(m_housePrefab, new Vector3(i, row, 0.1f), Quaternion.identity) as GameObject;
                         // Background 2 tints the house and office sprites.
-                        if (splitOpNo == 2)
+                        if (chosenBackgroundNo == 2)
                         {
-                            sample4.GetComponent<SpriteRenderer>().color = new Color(217f / 255f, 229f / 255f, 242f / 255f);
+                            house.GetComponent<SpriteRenderer>().color = new Color(217f / 255f, 229f / 255f, 242f / 255f);
                         }
                         break;
                     case 1://GoalPoint
-                        sample.tag = "GoalPoint";
-                        m_goalPosision = new Vector2(i, raw);
-                        m_stageObjectsInfo[raw][i] = eStageObjectsInfo.GOAL;
+                        tip.tag = "GoalPoint";
+                        m_goalPosision = new Vector2(i, row);
+                        m_stageObjectsInfo[row][i] = eStageObjectsInfo.GOAL;
                         //ビルの画像　　ステージデータにしこみ
-                        GameObject sample5 = Instantiate(m_officePrefab, new Vector3(i, raw, 0.1f), Quaternion.identity) as GameObject;
-                        if (splitOpNo == 2)
+                        GameObject office = Instantiate(m_officePrefab, new Vector3(i, row, 0.1f), Quaternion.identity) as GameObject;
+                        if (chosenBackgroundNo == 2)
                         {
-                            sample5.GetComponent<SpriteRenderer>().color = new Color(200f / 255f, 210f / 255f, 225f / 255f);
+                            office.GetComponent<SpriteRenderer>().color = new Color(200f / 255f, 210f / 255f, 225f / 255f);
                         }
                         break;
                     // Kind 2 is a decorative tile. It is drawn pushed back in z and counts as
                     // empty space for placement.
                     case 2://ステージ
-                        m_stageObjectsInfo[raw][i] = eStageObjectsInfo.SPACE;
-                        sample.transform.position = new Vector3(sample.transform.position.x, sample.transform.position.y, 0.1f);
+                        m_stageObjectsInfo[row][i] = eStageObjectsInfo.SPACE;
+                        tip.transform.position = new Vector3(tip.transform.position.x, tip.transform.position.y, 0.1f);
                         break;
                     default:
-                        m_stageObjectsInfo[raw][i] = eStageObjectsInfo.BLOCK;
+                        m_stageObjectsInfo[row][i] = eStageObjectsInfo.BLOCK;
                         break;
                 }
 
             }
-            raw--;
+            row--;
         }
 
         // The stage width is taken from row 0, so every row is assumed to be at least this long.
@@ -551,8 +551,8 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
 
 
         // The character must be registered before Init runs, so that Init sees it.
-        GameObject OL = Instantiate(m_OLPrefab, createOLPos, Quaternion.identity) as GameObject;
-        SingletonMonoBehaviour<GameManager>.Instance.RegistOL(OL);
+        GameObject ol = Instantiate(m_OLPrefab, createOLPos, Quaternion.identity) as GameObject;
+        SingletonMonoBehaviour<GameManager>.Instance.RegistOL(ol);
         SingletonMonoBehaviour<GameManager>.Instance.Init();
 
         // Stages 1 to 5 begin with the extreme gauge at 1000.

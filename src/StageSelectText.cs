@@ -8,8 +8,8 @@ public class StageSelectText : MonoBehaviour
 	/// </summary>
 	public void TextGet()
     {
-        Text hoge = GetComponent<Text>();
+        Text text = GetComponent<Text>();
 
-		Debug.Log(hoge.text);
+		Debug.Log(text.text);
     }
 }
