@@ -634,9 +634,7 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
         m_stageObjectsInfo[(int)putPos.y][(int)putPos.x] = (isSpace) ? InsertSpaceInfo(m_stageObjectsInfo[(int)putPos.y][(int)putPos.x + 1]) : gmkinfo;
         // Footprints relative to the snapped position: the character and the hopping gimmick take
         // 1 wide by 2 tall. Ball and bicycle take 2×2, car takes 4 wide by 2 tall, and iron bar
-        // takes 2 wide by 3 tall, except for the cell at (x, y+2)... more precisely, the iron
-        // bar's column x covers rows y to y+2 and column x+1 covers rows y to y+2. Any other kind
-        // writes only the base cell.
+        // takes 2 wide by 3 tall. Any other kind writes only the base cell.
         if (gmkinfo == eStageObjectsInfo.OL || gmkinfo == eStageObjectsInfo.GIMMICK_HOPPING)
         {
             m_stageObjectsInfo[(int)putPos.y + 1][(int)putPos.x] = (isSpace) ? InsertSpaceInfo(m_stageObjectsInfo[(int)putPos.y + 1][(int)putPos.x + 1]) : gmkinfo;
