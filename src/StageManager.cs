@@ -274,15 +274,9 @@ public class StageManager : SingletonMonoBehaviour<StageManager>
         for (int i = 0; i < FixedParameter.GIMMICK_KIND_NUM; i++)
         {
             int haveGimmickNum = m_stagesInfo[stageNo - 1].gimmick_num[i];
-            if (haveGimmickNum < 1)
-            {
-                // After seven granted kinds slotNum is past the last slot.
-                if (slotNum < m_slotGimmickNum.Length)
-                {
-                    m_slotGimmickNum[slotNum] = 0;
-                }
-            }
-            else
+            // A kind the stage does not grant takes no slot; the slot at slotNum still reads the 0
+            // written above.
+            if (haveGimmickNum > 0)
             {
 
                 m_slotGimmick[slotNum] = (eGimmick)i;
